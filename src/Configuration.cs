@@ -82,10 +82,8 @@ namespace PDF_Signer_Icon
                 signposY = Int32.Parse(rk.GetValue("SignposY").ToString());
                 signBackground = Boolean.Parse(rk.GetValue("SignBackground").ToString());
                 signImgPath = rk.GetValue("SignImgPath").ToString();
-                // SaveConfig and TestConfig write "SignImgHeight"/"SignImgWidth"; registry value
-                // names are case-insensitive, so these reads find the same values.
-                signImgHeight = Int32.Parse(rk.GetValue("signImgHeight").ToString());
-                signImgWidth = Int32.Parse(rk.GetValue("signImgWidth").ToString());
+                signImgHeight = Int32.Parse(rk.GetValue("SignImgHeight").ToString());
+                signImgWidth = Int32.Parse(rk.GetValue("SignImgWidth").ToString());
                 TSA = Boolean.Parse(rk.GetValue("TSA").ToString());
                 TSAtype = Int32.Parse(rk.GetValue("TSAtype").ToString());
                 TSAurl = rk.GetValue("TSAurl").ToString();

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using PDF_Signer_Icon;
-using SecureBlackbox;
-using SecureBlackbox.PDF;
 
 
 

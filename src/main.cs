@@ -8,7 +8,6 @@ using IWshRuntimeLibrary;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 using System.Deployment.Application;
-using SecureBlackbox;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Diagnostics;
