@@ -728,8 +728,8 @@ namespace PDF_Signer_Icon
                 conf.signImgWidth = image.Width;
 
                 // get pathes
-                string bmpPath = Application.UserAppDataPath + "\\PDFsignerBackground.bmp";
-                string jp2Path = Application.UserAppDataPath + "\\PDFsignerBackground.JP2";
+                string bmpPath = Path.Combine(Application.UserAppDataPath, "PDFsignerBackground.bmp");
+                string jp2Path = Path.Combine(Application.UserAppDataPath, "PDFsignerBackground.JP2");
 
                 // save image in BMP format
                 image.Save(bmpPath, ImageFormat.Bmp);

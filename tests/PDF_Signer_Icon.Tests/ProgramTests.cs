@@ -138,11 +138,13 @@ namespace PDF_Signer_Icon.Tests
             for (int i = 0; i < 50 && !File.Exists(jp2); i++) Thread.Sleep(200);
             Assert.True(File.Exists(jp2));
             Configuration saved = new Configuration();
-            Assert.Equal(jp2, saved.signImgPath.Replace('\\', '/'));
+            Assert.Equal(jp2, saved.signImgPath);
             Assert.Equal(60, saved.signImgHeight);
             Assert.Equal(120, saved.signImgWidth);
 
-            messages = Dialogs.Answer(() => Call(main, "btnImage_Click", null, EventArgs.Empty), Path.ChangeExtension(jpg, ".png"));
+            string png = Path.ChangeExtension(jpg, ".png");
+            new Bitmap(120, 60).Save(png, ImageFormat.Png);
+            messages = Dialogs.Answer(() => Call(main, "btnImage_Click", null, EventArgs.Empty), png);
             Assert.Contains("Soubor obrázku nekončí na .jpg", messages);
         }
 

@@ -67,7 +67,7 @@ namespace PDF_Signer_Icon.Tests
         {
             string folder = NewFolder();
             for (int i = 1; i <= 3; i++) MakePdf(folder, "doklad" + i + ".pdf", i);
-            Configuration conf = new Configuration();
+            Configuration conf = new Configuration { TSA = false, signBackground = false };
             Form form = new Form();
             ProgressBar progress = new ProgressBar { Parent = form };
             bool signed = false;
@@ -128,7 +128,7 @@ namespace PDF_Signer_Icon.Tests
         public void EncryptedInputIsRefusedAndKept()
         {
             string pdf = MakePdf(NewFolder(), "zamceny.pdf", 1);
-            PdfReader reader = new PdfReader(pdf);
+            PdfReader reader = new PdfReader(File.ReadAllBytes(pdf));
             using (MemoryStream locked = new MemoryStream())
             {
                 PdfStamper stamper = new PdfStamper(reader, locked);

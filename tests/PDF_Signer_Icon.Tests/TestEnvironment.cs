@@ -98,15 +98,18 @@ namespace PDF_Signer_Icon.Tests
         public static string MakePdf(string folder, string name, int pages)
         {
             string path = Path.Combine(folder, name);
-            iTextSharp.text.Document document = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4);
-            iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(path, FileMode.Create));
-            document.Open();
-            for (int page = 0; page < pages; page++)
+            using (FileStream file = new FileStream(path, FileMode.Create))
             {
-                document.NewPage();
-                document.Add(new iTextSharp.text.Paragraph("Strana " + (page + 1)));
+                iTextSharp.text.Document document = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4);
+                iTextSharp.text.pdf.PdfWriter.GetInstance(document, file);
+                document.Open();
+                for (int page = 0; page < pages; page++)
+                {
+                    document.NewPage();
+                    document.Add(new iTextSharp.text.Paragraph("Strana " + (page + 1)));
+                }
+                document.Close();
             }
-            document.Close();
             return path;
         }
 
@@ -153,14 +156,20 @@ namespace PDF_Signer_Icon.Tests
         public static List<string> Answer(Action action, string fileName = null, Action<Form> answer = null)
         {
             List<string> messages = new List<string>();
-            HashSet<Form> handled = new HashSet<Form>();
+            Dictionary<Form, int> ticks = new Dictionary<Form, int>();
             const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += delegate
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (!form.Modal || !form.Visible || !handled.Add(form)) continue;
+                    if (!form.Modal || !form.Visible) continue;
+                    int seen;
+                    ticks.TryGetValue(form, out seen);
+                    ticks[form] = ++seen;
+                    // a window still open long after its answer is closed
+                    if (seen == 25) form.BeginInvoke((Action)form.Close);
+                    if (seen != 1) continue;
                     FieldInfo text = form.GetType().GetField("msgbox_text", hidden);
                     FieldInfo owner = form.GetType().GetField("owner", hidden);
                     FileDialog dialog = owner == null ? null : owner.GetValue(form) as FileDialog;
