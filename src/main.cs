@@ -47,7 +47,9 @@ namespace PDF_Signer_Icon
             {
                 if (arguments[0] == "/createicon")
                 {
+                    processingFile = true;
                     Application.Exit();
+                    return;
                 }
             }
 
