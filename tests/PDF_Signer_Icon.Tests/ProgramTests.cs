@@ -88,7 +88,7 @@ namespace PDF_Signer_Icon.Tests
             Assert.Equal("200", Text(main, "tbPosY"));
             Assert.True(Get<CheckBox>(main, "chkTSA").Checked);
             Assert.True(Get<RadioButton>(main, "rbTimestampCom").Checked);
-            Assert.Equal(new Configuration().TSAurlKomercni, Text(main, "tbTSAURL"));
+            Assert.Equal(Settings().TSAurlKomercni, Text(main, "tbTSAURL"));
             Assert.Equal("uzivatel", Text(main, "tbTSAusername"));
             Assert.Equal("heslo", Text(main, "tbTSApassword"));
             Assert.True(Get<CheckBox>(main, "chkEncrypt").Checked);
@@ -106,7 +106,7 @@ namespace PDF_Signer_Icon.Tests
                 form.Controls.OfType<TextBox>().Single().Text = "ABCD-1234";
                 form.Controls.OfType<Button>().Single().PerformClick();
             });
-            Assert.Equal("ABCD-1234", new Configuration().regkey);
+            Assert.Equal("ABCD-1234", Settings().regkey);
             Assert.Contains("ABCD-1234 není platný", Text(main, "tbStatus"));
         }
 
@@ -137,7 +137,7 @@ namespace PDF_Signer_Icon.Tests
             Dialogs.Answer(() => Call(main, "btnImage_Click", null, EventArgs.Empty), jpg);
             for (int i = 0; i < 50 && !File.Exists(jp2); i++) Thread.Sleep(200);
             Assert.True(File.Exists(jp2));
-            Configuration saved = new Configuration();
+            Configuration saved = Settings();
             Assert.Equal(jp2, saved.signImgPath);
             Assert.Equal(60, saved.signImgHeight);
             Assert.Equal(120, saved.signImgWidth);
@@ -178,7 +178,7 @@ namespace PDF_Signer_Icon.Tests
         [Fact]
         public void RightClickMenuIsRegisteredForPdf()
         {
-            new Configuration().addRightClickMenu();
+            Settings().addRightClickMenu();
             foreach (string type in new[] { ".pdf", "AcroExch.Document.7" })
             {
                 RegistryKey key = Registry.ClassesRoot.OpenSubKey(type + "\\shell\\Elektronicky podepsat");
@@ -200,7 +200,7 @@ namespace PDF_Signer_Icon.Tests
         public void NewSettingsHaveTheirDefaults()
         {
             ResetSettings();
-            Configuration conf = new Configuration();
+            Configuration conf = Settings();
             Assert.False(conf.configured);
             Assert.Equal("", conf.regkey);
             Assert.True(conf.createbackup);
@@ -216,7 +216,7 @@ namespace PDF_Signer_Icon.Tests
         [Fact]
         public void SavedSettingsLoadBack()
         {
-            Configuration conf = new Configuration();
+            Configuration conf = Settings();
             conf.certID = 2;
             conf.signtype = 1;
             conf.signposition = (int)SignPosition.Custom;
@@ -229,7 +229,7 @@ namespace PDF_Signer_Icon.Tests
             conf.TSAtype = 2;
             conf.EncryptOwnerPass = "vlastnik";
             conf.SaveConfig();
-            Configuration loaded = new Configuration();
+            Configuration loaded = Settings();
             Assert.Equal(2, loaded.certID);
             Assert.Equal(1, loaded.signtype);
             Assert.Equal((int)SignPosition.Custom, loaded.signposition);
@@ -253,7 +253,7 @@ namespace PDF_Signer_Icon.Tests
         public void CertificateLabelsShowKindAndValidity(int keyUsage, string issuer, int daysLeft, string kind, string kindColor, string validityColor)
         {
             Main main = new Main(new string[0]);
-            Set(main, "conf", new Configuration());
+            Set(main, "conf", Settings());
             Set(main, "XCertificate", Certificate("CN=Jan Novák, O=Firma, C=CZ", issuer, keyUsage, DateTime.Now.AddDays(daysLeft).AddHours(1)));
             System.Collections.Generic.List<string> messages = Dialogs.Answer(() => Call(main, "SetupForm"));
             Assert.Equal(kind, Text(main, "lblDruh"));

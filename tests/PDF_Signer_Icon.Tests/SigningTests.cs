@@ -67,7 +67,9 @@ namespace PDF_Signer_Icon.Tests
         {
             string folder = NewFolder();
             for (int i = 1; i <= 3; i++) MakePdf(folder, "doklad" + i + ".pdf", i);
-            Configuration conf = new Configuration { TSA = false, signBackground = false };
+            Configuration conf = Settings();
+            conf.TSA = false;
+            conf.signBackground = false;
             Form form = new Form();
             ProgressBar progress = new ProgressBar { Parent = form };
             bool signed = false;

@@ -139,10 +139,12 @@ namespace PDF_Signer_Icon.Tests
             target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
         }
 
-        public static string Log()
+        /// <summary>The settings as the program loads them; an error box fails the test.</summary>
+        public static Configuration Settings()
         {
-            string file = Path.Combine(Application.UserAppDataPath, "errorlog.txt");
-            return File.Exists(file) ? File.ReadAllText(file) : "";
+            Configuration conf = null;
+            Assert.Empty(Dialogs.Answer(() => conf = new Configuration()));
+            return conf;
         }
     }
 
