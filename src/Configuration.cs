@@ -58,12 +58,13 @@ namespace PDF_Signer_Icon
         {
             // One bad or missing value stops loading at that line: later fields keep their
             // previous values and version and authorisation are not set.
+            RegistryKey rk = null;
             try
             {
                 TestConfig();
                 // Any value missing here makes GetValue return null and ToString throw, so
                 // TestConfig runs first to fill every absent value with its default.
-                RegistryKey rk = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Renbera PDF Signer Icon");
+                rk = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Renbera PDF Signer Icon");
                 // Booleans are stored as the strings "True"/"False" written by Boolean.ToString;
                 // Boolean.Parse ignores case but throws FormatException on anything else, as
                 // Int32.Parse does on a non-number.
@@ -103,18 +104,23 @@ namespace PDF_Signer_Icon
                 MessageBox.Show("LoadConfig chyba: " + ex.Message);
 
             }
+            finally
+            {
+                if (rk != null) rk.Close();
+            }
         }
 
         // zkontroluje, jestli je aplikace nakonfigurovaná, pokud ne nakonfiguruje ji
         // pokud chybí nějaká položka v konfiguraci, vytvoří ji
         private void TestConfig()
         {
+            RegistryKey rk = null;
             try
             {
 
                 // Opened writable because the else branch may add missing values to the existing
                 // key.
-                RegistryKey rk = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Renbera PDF Signer Icon", true);
+                rk = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Renbera PDF Signer Icon", true);
                 if (rk == null)
                 {
                     // Fields not set here (signtype, position, background, image size) keep the
@@ -259,16 +265,21 @@ namespace PDF_Signer_Icon
             {
                 MessageBox.Show("TestConfig chyba: " + ex.Message);
             }
+            finally
+            {
+                if (rk != null) rk.Close();
+            }
         }
 
         // uloží konfiguraci programu
         public void SaveConfig()
         {
+            RegistryKey rk = null;
             try
             {
                 // Expects the key to exist; on a fresh profile TestConfig must have created it
                 // first, otherwise rk is null and nothing is saved.
-                RegistryKey rk = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Renbera PDF Signer Icon", true);
+                rk = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Renbera PDF Signer Icon", true);
                 rk.SetValue("Configured", this.configured.ToString());
                 // A null string field would make SetValue throw and leave every later value
                 // unsaved.
@@ -300,6 +311,10 @@ namespace PDF_Signer_Icon
             catch (Exception ex)
             {
                 MessageBox.Show("SaveConfig chyba: " + ex.Message);
+            }
+            finally
+            {
+                if (rk != null) rk.Close();
             }
 
 

@@ -33,8 +33,8 @@ namespace PDF_Signer_Icon
         private bool SignFirstPage;
         private int SignType;
         /// <summary>
-        /// Stamp position, held in thousandths of the page width and height until SignPDF converts
-        /// it to page units.
+        /// Stamp position in thousandths of the page width and height; SignPDF converts it to page
+        /// units for each file.
         /// </summary>
         private int signposX;
         private int signposY;
@@ -288,10 +288,10 @@ namespace PDF_Signer_Icon
         /// </summary>
         public bool SignPDF(string input, string output)
         {
+            string tempFile = null;
+            System.IO.FileStream DocStream = null;
             try
             {
-                string tempFile;
-
                 // All work happens on a copy in the system temp folder. The output path is
                 // overwritten only after the document was closed with changes saved, so a failure
                 // before that leaves the output untouched.
@@ -310,7 +310,7 @@ namespace PDF_Signer_Icon
 
                 System.IO.File.Copy(input, tempFile, true);
 
-                System.IO.FileStream DocStream = new System.IO.FileStream(tempFile, System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite);
+                DocStream = new System.IO.FileStream(tempFile, System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite);
 
                 Document.Open(DocStream);
 
@@ -364,10 +364,10 @@ namespace PDF_Signer_Icon
 
                 // Positions arrive in thousandths of the page size and are turned into page units
                 // here. Example: on a 595 x 842 page, X 500 gives 297.5, which Convert rounds to
-                // 298, and Y 100 gives 84.2, which becomes 84. The fields themselves are
-                // overwritten with the result.
-                signposX = Convert.ToInt32(pInfoWidth / 1000f * signposX);
-                signposY = Convert.ToInt32(pInfoHeight / 1000f * signposY);
+                // 298, and Y 100 gives 84.2, which becomes 84. The fields keep the thousandths for
+                // the next file; from here on the names stand for the page units.
+                int signposX = Convert.ToInt32(pInfoWidth / 1000f * this.signposX);
+                int signposY = Convert.ToInt32(pInfoHeight / 1000f * this.signposY);
 
                 for (int i = 0; i < Document.SignatureCount; i++)
                 {
@@ -526,8 +526,8 @@ namespace PDF_Signer_Icon
                 string sigInfo;
 
                 // Every line is indented by 50 spaces. The date uses the current culture's month
-                // names, and minutes have no leading zero, so 14:05 shows as 14:5.
-                sigInfo = padding + DateTime.Now.ToString("dd. MMMM yyyy H:m") + "\r\n"; // CurrentCulture.DateTimeFormat.MonthNames
+                // names, and minutes have two digits, so 14:05 shows as 14:05.
+                sigInfo = padding + DateTime.Now.ToString("dd. MMMM yyyy H:mm") + "\r\n"; // CurrentCulture.DateTimeFormat.MonthNames
                 sigInfo = sigInfo + padding + "CN=" + Cert.SubjectName.CommonName + "\r\n";
                 sigInfo = sigInfo + padding + "OU=" + Cert.SubjectName.OrganizationUnit + ", ";
                 sigInfo = sigInfo + "serialNumber=" + bytes + "\r\n";
@@ -711,6 +711,14 @@ namespace PDF_Signer_Icon
                 ErrMessage = ex.Message;
                 System.Windows.Forms.MessageBox.Show("Při pokusu o podepsání došlo k chybě SPDF-3: " + ex.Message );
                 return false;
+            }
+            finally
+            {
+                // A refused or failed file is closed unsaved, its stream released and the temp copy
+                // removed, so the same instance can go on with the next file.
+                if (Document.Opened) Document.Close(false);
+                if (DocStream != null) DocStream.Close();
+                if (tempFile != null) System.IO.File.Delete(tempFile);
             }
 
 

@@ -20,8 +20,8 @@ namespace PDF_Signer_Icon
         private Configuration conf;
         X509Certificate2 XCertificate;
         /// <summary>
-        /// When true, Main_FormClosing skips saving, so settings changed during a signing run are
-        /// not persisted.
+        /// When true, Main_FormClosing skips saving, so settings changed during a signing run, or a
+        /// window that was never set up, are not persisted.
         /// </summary>
         bool processingFile=false;
         bool validLicence = false;
@@ -63,8 +63,13 @@ namespace PDF_Signer_Icon
                 strCommandLinePassword = arguments[2];
             }
 
-            // If no certificate can be loaded, neither the configurator nor signing runs.
-            if (!LoadCertificate()) return;
+            // If no certificate can be loaded, neither the configurator nor signing runs, and
+            // closing the unset window keeps the stored settings.
+            if (!LoadCertificate())
+            {
+                processingFile = true;
+                return;
+            }
 
             //Setup the form with options according to last used configuration
             SetupForm();
@@ -446,8 +451,8 @@ namespace PDF_Signer_Icon
                 default: posX = 50; posY = 920; break;
             }
                       
-            // define optional ownerpass for encrypted PDF
-            string strEncryptOwnerPass = conf.EncryptOwnerPass = RandomString(10);
+            // define optional ownerpass for encrypted PDF; without a configured one it is random
+            string strEncryptOwnerPass = string.IsNullOrEmpty(conf.EncryptOwnerPass) ? RandomString(10) : conf.EncryptOwnerPass;
 
             // define optional password for encrypted PDF
             bool boolEncrypt; string strEncryptUserPass;
@@ -563,12 +568,13 @@ namespace PDF_Signer_Icon
             if (rbCustomPosition.Checked) conf.signposition = (int)SignPosition.Custom;
             if (rbCoord.Checked) conf.signposition = (int)SignPosition.Coord;
 
-            // Coordinates are read from the text boxes only in Coord mode, and the text must parse
-            // as an integer.
+            // Coordinates are read from the text boxes only in Coord mode; text that is not an
+            // integer keeps the saved coordinate.
             if (rbCoord.Checked)
             {
-                conf.signposX = int.Parse(tbPosX.Text);
-                conf.signposY = int.Parse(tbPosY.Text);
+                int posX, posY;
+                if (int.TryParse(tbPosX.Text, out posX)) conf.signposX = posX;
+                if (int.TryParse(tbPosY.Text, out posY)) conf.signposY = posY;
             }
 
             conf.signBackground = chkSignBackground.Checked;
@@ -735,6 +741,7 @@ namespace PDF_Signer_Icon
 
                 // save image in BMP format
                 image.Save(bmpPath, ImageFormat.Bmp);
+                image.Dispose();
 
                 // Convert image to j2000 format
                 // http://cognitics.net/blog/image-to-j2000-conversion/
@@ -748,8 +755,9 @@ namespace PDF_Signer_Icon
                 ProcessInfo.RedirectStandardInput = true;
                 Process processTemp = new Process();
                 processTemp.StartInfo = ProcessInfo;
-                // The converter is not waited for; the JP2 path is stored as soon as it starts.
+                // The converter is waited for, so the JP2 file is complete when its path is stored.
                 processTemp.Start();
+                processTemp.WaitForExit();
 
                 conf.signImgPath = jp2Path;
                 conf.SaveConfig();

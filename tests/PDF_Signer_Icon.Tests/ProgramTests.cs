@@ -93,6 +93,13 @@ namespace PDF_Signer_Icon.Tests
             Assert.Equal("heslo", Text(main, "tbTSApassword"));
             Assert.True(Get<CheckBox>(main, "chkEncrypt").Checked);
             Assert.Equal("tajne", Text(main, "tbEncryptUserPass"));
+
+            // coordinates that are not a number keep the saved ones, and the rest is still saved
+            Get<TextBox>(main, "tbPosX").Text = "";
+            Get<TextBox>(main, "tbReason").Text = "Jiný důvod";
+            Call(main, "Main_FormClosing", null, null);
+            Assert.Equal("Jiný důvod", Settings().reason);
+            Assert.Equal(300, Settings().signposX);
         }
 
         [Fact]
@@ -151,13 +158,19 @@ namespace PDF_Signer_Icon.Tests
         [Fact]
         public void NoCertificateGivesTheProgramsMessage()
         {
+            Configuration conf = Settings();
+            conf.reason = "Schválení";
+            conf.SaveConfig();
             File.Move(CertificateFile, CertificateFile + ".away");
             try
             {
                 System.Collections.Generic.List<string> messages;
-                Start(out messages);
+                Main main = Start(out messages);
                 Assert.StartsWith("V osobním úložišti uživatele nebyl nalezen žádný certifikát.", messages[0]);
                 Assert.StartsWith("Problém s nahrátím certifikátu", messages[1]);
+                // closing the unset window keeps the stored settings
+                Call(main, "Main_FormClosing", null, null);
+                Assert.Equal("Schválení", Settings().reason);
             }
             finally
             {

@@ -104,9 +104,10 @@ namespace PDF_Signer_Icon.Tests
         public void StampIsPlacedAndMovedOffAnEarlierOne(bool firstPage, int y, int page, int firstY, int secondY)
         {
             string pdf = MakePdf(NewFolder(), "tri.pdf", 3);
+            PDFSigner signer = Signer(visible: true, firstPage: firstPage, y: y);
             bool signed;
-            Sign(Signer(visible: true, firstPage: firstPage, y: y), pdf, out signed);
-            Sign(Signer(visible: true, firstPage: firstPage, y: y), pdf, out signed);
+            Sign(signer, pdf, out signed);
+            Sign(signer, pdf, out signed);
             float[] first = Stamp(pdf, 0), second = Stamp(pdf, 1);
             Assert.Equal(new float[] { page, 42, firstY, 42 + 170, firstY + 60 }, first);
             Assert.Equal(new float[] { page, 42, secondY, 42 + 170, secondY + 60 }, second);
@@ -139,11 +140,18 @@ namespace PDF_Signer_Icon.Tests
                 File.WriteAllBytes(pdf, locked.ToArray());
             }
             byte[] original = File.ReadAllBytes(pdf);
+            int tempFiles = Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp").Length;
+            PDFSigner signer = Signer(backup: true);
             bool signed;
-            List<string> messages = Sign(Signer(backup: true), pdf, out signed);
+            List<string> messages = Sign(signer, pdf, out signed);
             Assert.False(signed);
             Assert.Equal(new[] { "Dokument je zašifrován a nemůže být podepsán." }, messages);
             Assert.Equal(original, File.ReadAllBytes(pdf + ".bak"));
+            Assert.Equal(tempFiles, Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp").Length);
+            // the same signer goes on with the next file
+            string next = MakePdf(NewFolder(), "dalsi.pdf", 1);
+            Assert.Empty(Sign(signer, next, out signed));
+            Assert.Equal(1, ValidSignatures(next));
         }
 
         [Fact]
