@@ -179,11 +179,11 @@ namespace PDF_Signer_Icon
 
             // Certificate validity
             lblPlatnost.Text = XCertificate.GetExpirationDateString();
-            // Holds the certificate's expiry date itself. The string is formatted and parsed with
-            // the same current culture, so the round trip matches.
-            DateTime ConfigDatePlusOneYear = DateTime.Parse(XCertificate.GetExpirationDateString());
+            // The string is formatted and parsed with the same current culture, so the round trip
+            // matches.
+            DateTime expirationDate = DateTime.Parse(XCertificate.GetExpirationDateString());
 
-            if (ConfigDatePlusOneYear <= DateTime.Now)
+            if (expirationDate <= DateTime.Now)
             {
                 lblPlatnost.ForeColor = System.Drawing.Color.Red;
                 MessageBox.Show("Platnost vybraného podpisového certifikátu vypršela.", "PDF Signer Icon", MessageBoxButtons.OK);
@@ -192,7 +192,7 @@ namespace PDF_Signer_Icon
             }
             else
             {
-                TimeSpan ts = ConfigDatePlusOneYear - DateTime.Now;
+                TimeSpan ts = expirationDate - DateTime.Now;
                 lblPlatnost.Text += " (vyprší za " + ts.Days.ToString() + " dní)";
 
                 // ts.Days counts whole days only, so 31.9 days left shows as 31 and is coloured
@@ -220,18 +220,18 @@ namespace PDF_Signer_Icon
             }
 
             // identify the state of issuance of the certificate; Only a qualified certificate can be used to produce a qualified signature (Act No. 297/2016 Coll. on trust services).
-            string aa = XCertificate.Issuer;
+            string issuer = XCertificate.Issuer;
             // The issuer is matched on its name text alone, and any single match sets the flag.
             // Contains is case-sensitive, which is why both the "cn=" and "CN=" spellings are
             // listed.
             bool isIssuerQualified = false;
-            if (aa == "CN=PostSignum Qualified CA, O=\"Česká pošta, s.p. [IČ 47114983]\", C=CZ") isIssuerQualified = true;
-            if (aa == "cn=PostSignum Qualified CA 2, o=Česká pošta, s.p. [IČ 47114983], C=CZ") isIssuerQualified = true;
-            if (aa.Contains("PostSignum Qualified CA")) isIssuerQualified = true;
-            if (aa == "OU=I.CA - Accredited Provider of Certification Services, O=\"První certifikační autorita, a.s.\", CN=\"I.CA - Qualified Certification Authority, 09/2009\", C=CZ") isIssuerQualified = true;
-            if (aa.Contains("I.CA")) isIssuerQualified = true;
-            if (aa.Contains("cn=ACAeID2 - Qualified Issuing Certificate")) isIssuerQualified = true;
-            if (aa.Contains("CN=ACAeID2 - Qualified Issuing Certificate")) isIssuerQualified = true;
+            if (issuer == "CN=PostSignum Qualified CA, O=\"Česká pošta, s.p. [IČ 47114983]\", C=CZ") isIssuerQualified = true;
+            if (issuer == "cn=PostSignum Qualified CA 2, o=Česká pošta, s.p. [IČ 47114983], C=CZ") isIssuerQualified = true;
+            if (issuer.Contains("PostSignum Qualified CA")) isIssuerQualified = true;
+            if (issuer == "OU=I.CA - Accredited Provider of Certification Services, O=\"První certifikační autorita, a.s.\", CN=\"I.CA - Qualified Certification Authority, 09/2009\", C=CZ") isIssuerQualified = true;
+            if (issuer.Contains("I.CA")) isIssuerQualified = true;
+            if (issuer.Contains("cn=ACAeID2 - Qualified Issuing Certificate")) isIssuerQualified = true;
+            if (issuer.Contains("CN=ACAeID2 - Qualified Issuing Certificate")) isIssuerQualified = true;
 
             // Display of the certificate and its status
             if (isSigningCert)
@@ -380,10 +380,7 @@ namespace PDF_Signer_Icon
             // only if you already installed it, of cose.
             X509Certificate2Collection collection = store.Certificates;            
 
-            X509Certificate2 x509;
-
-            foreach (X509Certificate2 x509_loopVariable in collection) {
-                x509 = x509_loopVariable;
+            foreach (X509Certificate2 x509 in collection) {
                 // its enumerator works better
                 string s = ProcessSubjectName(x509.SubjectName.Name) + ProcessIssuerName(x509.IssuerName.Name);                                                
                 listCertificates.Items.Add(s);
@@ -608,8 +605,8 @@ namespace PDF_Signer_Icon
         /// <returns></returns>
         private string ProcessSubjectName(string SubjectName)
         {
-            string a, b;
-            a = b = "";
+            string commonName, organization;
+            commonName = organization = "";
 
             // Splits the distinguished name on commas and keeps the last CN and O values. For
             // example, "CN=Example User, O=Example Org, C=CZ" gives "Example User (Example Org) -
@@ -618,30 +615,30 @@ namespace PDF_Signer_Icon
             {
                 string c = s.Trim(' ');
                 if (c.Substring(0, 3) == "SER") c.Substring(13);
-                if (c.Substring(0, 3) == "CN=") a = c.Substring(3);
+                if (c.Substring(0, 3) == "CN=") commonName = c.Substring(3);
                 if (c.Substring(0, 3) == "OU=") c.Substring(3);
-                if (c.Substring(0, 2) == "O=") b = c.Substring(2);
+                if (c.Substring(0, 2) == "O=") organization = c.Substring(2);
                 if (c.Substring(0, 2) == "C=") c.Substring(2);
             }
 
-            string wholeRecord = a + " (" + b + ") - ";
+            string wholeRecord = commonName + " (" + organization + ") - ";
             return wholeRecord;
         }
-        private string ProcessIssuerName(string IssurName)
+        private string ProcessIssuerName(string IssuerName)
         {
-            string a = "";
+            string commonName = "";
 
             // Returns the last CN found in the issuer name, or "" if there is none.
-            foreach (string s in IssurName.Split(',').ToList())
+            foreach (string s in IssuerName.Split(',').ToList())
             {
                 string c = s.Trim(' ');
                 if (c.Substring(0, 3) == "SER") c.Substring(13);
-                if (c.Substring(0, 3) == "CN=") a = c.Substring(3);
+                if (c.Substring(0, 3) == "CN=") commonName = c.Substring(3);
                 if (c.Substring(0, 3) == "OU=") c.Substring(3);
                 if (c.Substring(0, 2) == "O=") c.Substring(2);
                 if (c.Substring(0, 2) == "C=") c.Substring(2);
             }            
-            return a;
+            return commonName;
         }
 
         private void btnUpdate_Click(object sender, EventArgs e)
