@@ -17,13 +17,13 @@ namespace PDF_Signer_Icon
             bool _ret = true;
             try
             {
-                FileInfo[] fiar = indir.GetFiles("*.pdf");
+                FileInfo[] pdfFiles = indir.GetFiles("*.pdf");
 
                 // Integer step over 85 units: 10 files give 8 each, 80 in total; over 85 files
                 // give 0.
-                int i = fiar.Length > 0 ? 85 / fiar.Length : 0;
+                int progressStep = pdfFiles.Length > 0 ? 85 / pdfFiles.Length : 0;
 
-                foreach (FileInfo fi in fiar)
+                foreach (FileInfo fi in pdfFiles)
                 {
                     tb.Text = "Signing: " + fi.Name;
                     tb.Update();
@@ -39,12 +39,12 @@ namespace PDF_Signer_Icon
                     }
                     else
                     {
-                        if (!ps.SingPDFnobak(fi))
+                        if (!ps.SignPDFnobak(fi))
                         {
                             _ret = false;
                         }
                     }
-                    pb.Value = pb.Value + i;
+                    pb.Value = pb.Value + progressStep;
                     pb.Update();
                     pb.Parent.Update();
                     ps.Dispose();

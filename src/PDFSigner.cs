@@ -156,7 +156,7 @@ namespace PDF_Signer_Icon
             }
             else
             {
-                return SingPDFnobak(inputFile);
+                return SignPDFnobak(inputFile);
             }
 
 
@@ -174,7 +174,7 @@ namespace PDF_Signer_Icon
 
                 if (!backupFiles)
                 {
-                    return SingPDFnobak(PDFfile);
+                    return SignPDFnobak(PDFfile);
                 }
 
                 string InputFilename;
@@ -216,13 +216,13 @@ namespace PDF_Signer_Icon
             }
         }
 
-        public bool SingPDFnobak(string input)
+        public bool SignPDFnobak(string input)
         {
             FileInfo inputFile;
 
             inputFile = new FileInfo(input);
 
-            return SingPDFnobak(inputFile);
+            return SignPDFnobak(inputFile);
 
         }
 
@@ -230,7 +230,7 @@ namespace PDF_Signer_Icon
         /// Signs in place: the original is moved to a temp name next to it, and the signed result
         /// is written under the original name. The temp file is deleted after success.
         /// </summary>
-        public bool SingPDFnobak(FileInfo PDFfile)
+        public bool SignPDFnobak(FileInfo PDFfile)
         {
             string InputFilename;
             string tempFilename;
@@ -365,9 +365,9 @@ namespace PDF_Signer_Icon
                 // Positions arrive in thousandths of the page size and are turned into page units
                 // here. Example: on a 595 x 842 page, X 500 gives 297.5, which Convert rounds to
                 // 298, and Y 100 gives 84.2, which becomes 84. The fields keep the thousandths for
-                // the next file; from here on the names stand for the page units.
-                int signposX = Convert.ToInt32(pInfoWidth / 1000f * this.signposX);
-                int signposY = Convert.ToInt32(pInfoHeight / 1000f * this.signposY);
+                // the next file.
+                int stampX = Convert.ToInt32(pInfoWidth / 1000f * signposX);
+                int stampY = Convert.ToInt32(pInfoHeight / 1000f * signposY);
 
                 for (int i = 0; i < Document.SignatureCount; i++)
                 {
@@ -385,9 +385,9 @@ namespace PDF_Signer_Icon
                         // compared. In the lower part of the page (Y under 400) the stamp is
                         // pushed just above the other stamp. Example: a stamp at OffsetY 100 with
                         // height 60 and a new Y of 120 gives 100 + 60 + 5 = 165.
-                        if (signposY > offsetY - 60 & signposY < offsetY + height & signposY < 400)
+                        if (stampY > offsetY - 60 & stampY < offsetY + height & stampY < 400)
                         {
-                            signposY = offsetY + height + 5;
+                            stampY = offsetY + height + 5;
                         }
 
                         // This is the mirror case, and it pushes the stamp just below: Y 500
@@ -395,9 +395,9 @@ namespace PDF_Signer_Icon
                         // exactly 400 matches neither branch and stays put. Each signature is
                         // tested once, in order, so a shifted Y can land on a stamp that was
                         // already checked.
-                        if (signposY > offsetY - 60 & signposY < offsetY + height & signposY > 400)
+                        if (stampY > offsetY - 60 & stampY < offsetY + height & stampY > 400)
                         {
-                            signposY = offsetY - 60 - 5;
+                            stampY = offsetY - 60 - 5;
                         }
 
                     }
@@ -493,9 +493,9 @@ namespace PDF_Signer_Icon
                             break;
 
                         default:
-                            TElPDFSimpleFont Arial = new TElPDFSimpleFont();
-                            Arial.BaseFont = signFont;
-                            currSig.WidgetProps.AddFont(Arial);
+                            TElPDFSimpleFont simpleFont = new TElPDFSimpleFont();
+                            simpleFont.BaseFont = signFont;
+                            currSig.WidgetProps.AddFont(simpleFont);
                             break;
 
                     }
@@ -587,8 +587,8 @@ namespace PDF_Signer_Icon
                 currSig.WidgetProps.AutoPos = false;
                 currSig.WidgetProps.AutoSize = false;
 
-                currSig.WidgetProps.OffsetX = signposX; // signposX
-                currSig.WidgetProps.OffsetY = signposY; // signposY
+                currSig.WidgetProps.OffsetX = stampX;
+                currSig.WidgetProps.OffsetY = stampY;
                 // The stamp is always 170 x 60 page units. This is the same height of 60 that the
                 // overlap shift above relies on.
                 currSig.WidgetProps.Width = 170;
@@ -1182,9 +1182,9 @@ namespace PDF_Signer_Icon
                             break;
 
                         default:
-                            TElPDFSimpleFont Arial = new TElPDFSimpleFont();
-                            Arial.BaseFont = signFont;
-                            currSig.WidgetProps.AddFont(Arial);
+                            TElPDFSimpleFont simpleFont = new TElPDFSimpleFont();
+                            simpleFont.BaseFont = signFont;
+                            currSig.WidgetProps.AddFont(simpleFont);
                             break;
 
                     }
